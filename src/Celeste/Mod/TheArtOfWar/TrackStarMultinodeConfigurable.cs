@@ -51,14 +51,14 @@ internal class TrackStarMultinodeConfigurable : Entity
 			Up = true;
 			Moving = true;
 			// Circle hurts at the centre and the thin hitbox covers the blade's flat span.
-			base.Collider = new ColliderList(new Circle(6f), new Hitbox(16f, 4f, -8f, -3f));
+			Collider = new ColliderList(new Circle(6f), new Hitbox(16f, 4f, -8f, -3f));
 			Add(new PlayerCollider(OnPlayer));
 			Add(Sprite = GFX.SpriteBank.Create("moonBlade"));
 			// Value is 0 to 2 and indexes both the sprite animations and the trail particle
 			// colours.
 			colorID = Calc.Choose(Calc.Random, 0, 1, 2);
 			Sprite.Play("idle" + colorID);
-			base.Depth = -50;
+			Depth = -50;
 			Add(new MirrorReflection());
 
 			StartFlag = data.Attr("startFlag", "");
@@ -122,7 +122,7 @@ internal class TrackStarMultinodeConfigurable : Entity
 			//add start flag to false when added to scene
 			if (hasStartFlag)
             {
-				(base.Scene as Level).Session.SetFlag(StartFlag, false);
+				(Scene as Level).Session.SetFlag(StartFlag, false);
             }
 			
 		}
@@ -142,7 +142,7 @@ internal class TrackStarMultinodeConfigurable : Entity
 
 			if (hasStartFlag)
 			{
-				startFlagActive = (base.Scene as Level).Session.GetFlag(StartFlag);
+				startFlagActive = (Scene as Level).Session.GetFlag(StartFlag);
 			}
 
 			if (Moving && startFlagActive)
