@@ -104,14 +104,14 @@ internal class TrackStarMultinodeConfigurable : Entity
 		{
 			// The next point wraps to 0, so from the last point the blade travels back to the
 			// first, e.g. with 3 points, 2 goes to 0.
-			int num = CurrentPoint + 1;
-			if (!(num < Points.GetLength(0)))
+			int nextPoint = CurrentPoint + 1;
+			if (nextPoint >= Points.GetLength(0))
 			{
-				num = 0;
+				nextPoint = 0;
 			}
 
 		//	 lerp between points
-			Position = Vector2.Lerp(Points[CurrentPoint], Points[num], Ease.SineInOut(Percent));
+			Position = Vector2.Lerp(Points[CurrentPoint], Points[nextPoint], Ease.SineInOut(Percent));
 		}
 
 		public override void Added(Scene scene)
